@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MenuController : MonoBehaviour {
+    public Transform levelPlatesHolder;
+    private LevelPlate[] levelPlates;
+
+    /// <summary>
+    /// Index of the level shown on the first plate. Paging moves it by one full page of plates.
+    /// </summary>
+    private int lastLevelIndex = 1;
+
+	void Start () {
+
+        levelPlates = new LevelPlate[levelPlatesHolder.childCount];
+        for (int i = 0; i < levelPlatesHolder.childCount; i ++) {
+            levelPlates[i] = levelPlatesHolder.GetChild(i).GetComponent<LevelPlate>();
+            AddLevelClickListener(levelPlates[i].GetComponent<Button>(), levelPlates[i]);
+        }
+
+        InitializeLevelPlates(1);
+    }
+
+    private void AddLevelClickListener(Button btn, LevelPlate lp) {
+        // The lambda captures this call's lp parameter, so each button is bound to its own plate
+        // rather than to a shared loop variable.
+        btn.onClick.AddListener(() => {
+            OnLevelClicked(lp);
+        });
+    }
+
+    void Update()
+    {
+
+    }
+
+    private void InitializeLevelPlates(int fromLevelIndex) {
+        // Plate i shows level i + fromLevelIndex, so a start of 1 leaves level index 0 without a
+        // plate.
+        for (int i = 0; i < levelPlates.Length; i ++) {
+            levelPlates[i].Initialize();
+            levelPlates[i].UpdatePlate(i + fromLevelIndex);
+        }
+    }
+
+    public void OnLevelClicked(LevelPlate lp)
+    {
+    }
+
+    public void OnBackClicked()
+    {
+
+    }
+
+    public void OnPreviusSetClicked() {
+        lastLevelIndex -= levelPlates.Length;
+        for (int i = 0; i < levelPlates.Length; i++)
+        {
+            levelPlates[i].UpdatePlate(i + lastLevelIndex);
+        }
+    }
+
+    public void OnNextSetClicked() {
+        lastLevelIndex += levelPlates.Length;
+        for (int i = 0; i < levelPlates.Length; i++)
+        {
+            levelPlates[i].UpdatePlate(i + lastLevelIndex);
+        }
+    }
+}
