@@ -8,7 +8,7 @@ public class MenuController : MonoBehaviour {
     /// <summary>
     /// Index of the level shown on the first plate. Paging moves it by one full page of plates.
     /// </summary>
-    private int lastLevelIndex = 1;
+    private int lastLevelIndex = 0;
 
 	void Start () {
 
@@ -18,7 +18,7 @@ public class MenuController : MonoBehaviour {
             AddLevelClickListener(levelPlates[i].GetComponent<Button>(), levelPlates[i]);
         }
 
-        InitializeLevelPlates(1);
+        InitializeLevelPlates(lastLevelIndex);
     }
 
     private void AddLevelClickListener(Button btn, LevelPlate lp) {
@@ -35,8 +35,7 @@ public class MenuController : MonoBehaviour {
     }
 
     private void InitializeLevelPlates(int fromLevelIndex) {
-        // Plate i shows level i + fromLevelIndex, so a start of 1 leaves level index 0 without a
-        // plate.
+        // Plate i shows level i + fromLevelIndex.
         for (int i = 0; i < levelPlates.Length; i ++) {
             levelPlates[i].Initialize();
             levelPlates[i].UpdatePlate(i + fromLevelIndex);
@@ -45,6 +44,9 @@ public class MenuController : MonoBehaviour {
 
     public void OnLevelClicked(LevelPlate lp)
     {
+        LevelSelector.SELECTED_LEVEL = lp.levelIndex;
+        // The game scene follows the main menu (0) and the garage (1).
+        Application.LoadLevel(2);
     }
 
     public void OnBackClicked()
