@@ -153,7 +153,7 @@ public class HouseBannerAdLoader : MonoBehaviour
     public void OnBannerClicked()
     {
         bannerClicked = true;
-        NativeHandler.GoToUrl(BANNER_AD_URL);
+        NativeHandler.ToURL(BANNER_AD_URL);
     }
 
     public void StartExitSequence()
