@@ -9,7 +9,7 @@ public class BodyTrigger : MonoBehaviour {
 	void OnTriggerEnter (Collider other) {
 		// Tags are set by LevelIndicatorsController; anything untagged is the ground.
 		if (other.tag == "Coin") {
-			gameController.StarCollected ();
+			gameController.StarCollected (other.transform);
 			other.GetComponent<CoinRotator> ().PickCoin ();
 		} else if (other.tag == "Finish") {
 			if (!finished) {

@@ -14,6 +14,6 @@ public class DeactivateMe : MonoBehaviour {
     /// </summary>
     public void StopAnimation() {
         Animator animator = gameObject.GetComponent<Animator>();
-        animator.StopPlayback();
+        animator.enabled = false;
     }
 }

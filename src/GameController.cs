@@ -172,8 +172,8 @@ public class GameController : MonoBehaviour {
         }
 			
 		// On mobile outside test mode the respawn here is skipped; OnAdResume and the callbacks
-		// trigger it instead.
-		if (!IsMobile || IsMobileTest) {
+		// trigger it instead. An odd count has respawned through the callback above.
+		if ((!IsMobile || IsMobileTest) && CRASH_COUNT % 2 == 0) {
 			ResetFromLastCheckpoint(false);
 		}
 	}
@@ -239,8 +239,9 @@ public class GameController : MonoBehaviour {
 		motorcycleController.Jump ();
 	}
 
-	public void StarCollected() {
+	public void StarCollected(Transform star) {
 		score.collectedStarsCount ++;
+		score.collectedStars.Add(star);
 	}
 
 	public void FrontFlipDone() {
@@ -350,6 +351,7 @@ public class GameController : MonoBehaviour {
 			dialogLblMessage.gameObject.SetActive (true);
 		} else {
 			PrefsHelper.DeductMoney(continueCost);
+			livesCount = 0;
 			lblLivesCount.text = "0";
 			// Each paid continue costs 100 more: 100, then 200, then 300. The cost resets when the
 			// scene reloads.

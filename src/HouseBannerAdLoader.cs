@@ -101,7 +101,10 @@ public class HouseBannerAdLoader : MonoBehaviour
     public void PrepareAndLoad()
     {
         bannerPlaceholder.gameObject.SetActive(false);
-        LoadImage();
+        if (!LoadImage())
+        {
+            return;
+        }
         bannerPlaceholder.gameObject.SetActive(true);
         // Each call adds another click listener, so repeated loads make one tap call
         // OnBannerClicked several times.
@@ -110,14 +113,21 @@ public class HouseBannerAdLoader : MonoBehaviour
         IsFadingIn = true;
     }
 
-    public void LoadImage()
+    /// <summary>
+    /// False, with the banner hidden, when the image can't be loaded.
+    /// </summary>
+    public bool LoadImage()
     {
         try
         {
             WWW www = new WWW("file://" + BANNER_AD_IMAGE_PATH);
+            // Until the download is done, the texture is a placeholder.
+            while (!www.isDone) { }
             if (www.texture == null)
             {
                 bannerPlaceholder.gameObject.SetActive(false);;
+                www.Dispose();
+                return false;
             }
             else
             {
@@ -125,12 +135,15 @@ public class HouseBannerAdLoader : MonoBehaviour
                 // The sprite always takes a 480x320 region from the texture's bottom-left corner.
                 sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, 480, 320), Vector2.zero);
                 bannerPlaceholder.GetComponent<Image>().sprite = sprite;
+                www.Dispose();
+                return true;
             }
         }
         catch (Exception e)
         {
             Debug.LogError(e);
             bannerPlaceholder.gameObject.SetActive(false);;
+            return false;
         }
     }
 

@@ -105,10 +105,13 @@ public class LevelIndicatorsController : MonoBehaviour {
         }
 
         // hide collected coins
-        for (int j = 0; j < checkpointScore.collectedStarsCount; j++)
+        for (int j = 0; j < coins.Length; j++)
         {
-            coins[j].gameObject.SetActive(false);
-            coinIndicators[j].gameObject.SetActive(false);
+            if (checkpointScore.collectedStars.Contains(coins[j]))
+            {
+                coins[j].gameObject.SetActive(false);
+                coinIndicators[j].gameObject.SetActive(false);
+            }
         }
     }
 }

@@ -56,6 +56,7 @@ public class MenuController : MonoBehaviour {
 
     public void OnPreviusSetClicked() {
         lastLevelIndex -= levelPlates.Length;
+        if (lastLevelIndex < 0) lastLevelIndex = 0;
         for (int i = 0; i < levelPlates.Length; i++)
         {
             levelPlates[i].UpdatePlate(i + lastLevelIndex);

@@ -1,10 +1,12 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Score {
 
 	public int frontFlipsCount = 0;
 	public int backFlipsCount = 0;
 	public int collectedStarsCount = 0;
+	public List<Transform> collectedStars = new List<Transform>();
     public float time = 0f;
 
 	/// <summary>
@@ -23,6 +25,7 @@ public class Score {
         s.frontFlipsCount = this.frontFlipsCount;
         s.backFlipsCount = this.backFlipsCount;
         s.collectedStarsCount = this.collectedStarsCount;
+        s.collectedStars = new List<Transform>(this.collectedStars);
         s.time = this.time;
 		return s;
 	}

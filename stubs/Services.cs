@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -78,15 +79,27 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    /// <summary>
+    /// Reads the file on a worker thread, which takes a little time as a download does; until it is
+    /// done, texture is a placeholder. A file that isn't there gives no texture. Dispose has nothing
+    /// to release.
+    /// </summary>
+    public class WWW : IDisposable
     {
-        public Texture2D texture;
+        static readonly Texture2D placeholder = new Texture2D();
+        readonly Task<Texture2D> download;
 
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (System.IO.File.Exists(path)) texture = new Texture2D();
+            download = Task.Delay(10).ContinueWith(t => System.IO.File.Exists(path) ? new Texture2D() : null);
         }
+
+        public bool isDone { get { return download.IsCompleted; } }
+
+        public Texture2D texture { get { return isDone ? download.Result : placeholder; } }
+
+        public void Dispose() { }
     }
 
     public class Texture2D : Object { }
@@ -154,12 +167,7 @@ namespace UnityEngine
         public void Emit(int count) { emitted += count; }
     }
 
-    public class Animator : Behaviour
-    {
-        public bool stopped;
-
-        public void StopPlayback() { stopped = true; }
-    }
+    public class Animator : Behaviour { }
 
     public class Camera : Behaviour
     {

@@ -96,6 +96,8 @@ public class JobTests
         Assert.Equal("24", Label(plate + "11/lbl_level"));
         Run("click Canvas/levels/btn_previous");
         Assert.Equal("1", Label(plate + "0/lbl_level"));
+        Run("click Canvas/levels/btn_previous");
+        Assert.Equal("1", Label(plate + "0/lbl_level"));
     }
 
     [Fact]
@@ -184,6 +186,9 @@ public class JobTests
         Assert.DoesNotContain("requestBannerAd", output.ToString());
         Assert.Equal(Color.white, Get<Image>("Banner/placeholder").color);
         File.Delete(image);
+        // An image that can't be loaded shows no banner.
+        Run("Banner OnBannerAdAvailable " + image, "wait 3");
+        Assert.False(Shown("Banner/placeholder"));
     }
 
     [Fact]
@@ -276,6 +281,8 @@ public class JobTests
         Run("turn bike(Clone)/body 360");
         Assert.Equal(1, GameController.score.backFlipsCount);
         Assert.Equal("BACK FLIP!", Label("Canvas/message"));
+        Run("Canvas/message StopAnimation");
+        Assert.False(Get<Animator>("Canvas/message").enabled);
         Run("Canvas/message Deactivate");
         Assert.False(Shown("Canvas/message"));
         Run("turn bike(Clone)/body -360");
@@ -298,9 +305,10 @@ public class JobTests
     public void CrashesCostLivesRespawnAtTheCheckpointAndEndInTheFailedDialog()
     {
         Play();
-        Touch("coins/coin0");
-        Touch("checkpoints/Checkpoint");
+        CoinRotator coin = Get<CoinRotator>(Level + "/coins/coin1");
         Touch("coins/coin1");
+        Touch("checkpoints/Checkpoint");
+        Touch("coins/coin2");
         // The body meets the ground twice: one bike reports its crash once.
         Run("touch " + Body + " " + Level + "/ground", "touch " + Body + " " + Level + "/ground", "wait 2.88");
         Assert.Equal(0f, Get<Transform>("bike(Clone)/body").position.x);
@@ -308,8 +316,10 @@ public class JobTests
         Assert.Equal("2", Label("Canvas/lbl_lives"));
         Assert.Equal(50f, Get<Transform>("bike(Clone)/body").position.x);
         Assert.Equal(1, GameController.score.collectedStarsCount);
-        Assert.False(Shown(Level + "/coins/coin0"));
-        Assert.True(Shown(Level + "/coins/coin1"));
+        Assert.False(Shown(Level + "/coins/coin1"));
+        Assert.False(coin.coinIndicator.activeSelf);
+        Assert.True(Shown(Level + "/coins/coin0"));
+        Assert.True(Shown(Level + "/coins/coin2"));
         Assert.DoesNotContain("onGameBreak", output.ToString());
         // Every other crash waits for the Android side's callback.
         Run("touch " + Body + " " + Level + "/ground", "wait 3.02");
@@ -339,6 +349,7 @@ public class JobTests
         Assert.Equal(150, PrefsHelper.GetMoney());
         Assert.False(Shown("Canvas/dialog_failed"));
         Assert.True(Shown(Body));
+        Assert.Equal("0", Label("Canvas/lbl_lives"));
         Assert.Equal(1f, Time.timeScale);
         Crash();
         Assert.Equal("Continue ($200)", Label("Canvas/dialog_failed/lbl_continue"));
