@@ -17,20 +17,19 @@ public class SmoothFollow : MonoBehaviour
         {
             return;
         }
-        float yRotationWhileDriving = this.yRotationWhileDriving;
-        float wantedHeight = target.position.y + this.height;
-        float eulerAngles = base.transform.eulerAngles.y;
-        float y = base.transform.position.y;
+        float wantedHeight = target.position.y + height;
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
         // Yaw eases toward fixed yRotationWhileDriving, not the target's heading.
-        eulerAngles = Mathf.LerpAngle(eulerAngles, yRotationWhileDriving, this.rotationDamping * Time.deltaTime);
+        currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, yRotationWhileDriving, rotationDamping * Time.deltaTime);
         // With heightDamping 2 at 0.02 s per frame, height closes 4% of the gap each frame.
-        y = Mathf.Lerp(y, wantedHeight, this.heightDamping * Time.deltaTime);
-        Quaternion quaternion = Quaternion.Euler(0f, eulerAngles, 0f);
-        base.transform.position = target.position;
-        base.transform.position -= (quaternion * Vector3.forward) * distance;
-        base.transform.position = new Vector3(base.transform.position.x, y, base.transform.position.z);
+        currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+        Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
+        transform.position = target.position;
+        transform.position -= (currentRotation * Vector3.forward) * distance;
+        transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
         // Aiming comes before the world-x shift below, so the target ends up off-centre.
-        base.transform.LookAt(target);
-        base.transform.position += Vector3.right * xDistanceWhileDriving;
+        transform.LookAt(target);
+        transform.position += Vector3.right * xDistanceWhileDriving;
     }
 }
