@@ -26,18 +26,18 @@ public class HouseBannerAdLoader : MonoBehaviour
     private float exitSequenceSpeed = 5f;
     private bool bannerClicked;
 
-    private Vector2 bannerPosition = Vector3.zero;
+    private Vector2 bannerPosition = Vector2.zero;
 
-    private static Boolean isFirstStart = true;
+    private static bool isFirstStart = true;
 
     private void Awake()
     {
         bannerImage = bannerPlaceholder.GetComponent<Image>();
-        bannerImage.color = UnityEngine.Color.clear;
+        bannerImage.color = Color.clear;
         exitBgPanel.gameObject.SetActive(false);
         exitButton.gameObject.SetActive(false);
 
-        exitButton.GetComponent<Button>().onClick.AddListener((() => { OnExitClicked(); }));
+        exitButton.onClick.AddListener((() => { OnExitClicked(); }));
         bannerClicked = false;
     }
 
@@ -45,7 +45,7 @@ public class HouseBannerAdLoader : MonoBehaviour
     {
         if (isTest)
         {
-            bannerImage.color = UnityEngine.Color.white;
+            bannerImage.color = Color.white;
         }
         else
         {
@@ -72,11 +72,11 @@ public class HouseBannerAdLoader : MonoBehaviour
             bannerPlaceholder.gameObject.SetActive(true);
             // Lerping toward white by a fraction each frame eases in and never lands exactly, so
             // the 0.95 alpha check snaps it and ends the fade.
-            bannerImage.color = UnityEngine.Color.Lerp(bannerImage.color, UnityEngine.Color.white,
-                animationSpeed * UnityEngine.Time.deltaTime);
+            bannerImage.color = Color.Lerp(bannerImage.color, Color.white,
+                animationSpeed * Time.deltaTime);
             if (bannerImage.color.a >= 0.95f)
             {
-                bannerImage.color = UnityEngine.Color.white;
+                bannerImage.color = Color.white;
                 IsFadingIn = false;
             }
         }
@@ -125,15 +125,14 @@ public class HouseBannerAdLoader : MonoBehaviour
             while (!www.isDone) { }
             if (www.texture == null)
             {
-                bannerPlaceholder.gameObject.SetActive(false);;
+                bannerPlaceholder.gameObject.SetActive(false);
                 www.Dispose();
                 return false;
             }
             else
             {
-                Sprite sprite = new Sprite();
                 // The sprite always takes a 480x320 region from the texture's bottom-left corner.
-                sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, 480, 320), Vector2.zero);
+                Sprite sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, 480, 320), Vector2.zero);
                 bannerPlaceholder.GetComponent<Image>().sprite = sprite;
                 www.Dispose();
                 return true;
@@ -142,7 +141,7 @@ public class HouseBannerAdLoader : MonoBehaviour
         catch (Exception e)
         {
             Debug.LogError(e);
-            bannerPlaceholder.gameObject.SetActive(false);;
+            bannerPlaceholder.gameObject.SetActive(false);
             return false;
         }
     }
@@ -200,13 +199,13 @@ public class HouseBannerAdLoader : MonoBehaviour
         // Anchors and pivot move together toward the centre (0.5, 0.5) so the banner grows about
         // the screen middle.
         bannerPosition = Vector3.Lerp(bannerPosition, new Vector2(0.5f, 0.5f),
-            exitSequenceSpeed * UnityEngine.Time.deltaTime);
+            exitSequenceSpeed * Time.deltaTime);
         bannerPlaceholder.GetComponent<RectTransform>().anchorMax = bannerPosition;
         bannerPlaceholder.GetComponent<RectTransform>().anchorMin = bannerPosition;
         bannerPlaceholder.GetComponent<RectTransform>().pivot = bannerPosition;
         bannerPlaceholder.GetComponent<RectTransform>().localScale =
             Vector3.Lerp(bannerPlaceholder.GetComponent<RectTransform>().localScale,
-                new Vector2(1.5f, 1.5f), exitSequenceSpeed * UnityEngine.Time.deltaTime);
+                new Vector2(1.5f, 1.5f), exitSequenceSpeed * Time.deltaTime);
     }
 
     public void OnExitClicked()
