@@ -211,9 +211,9 @@ public class GameController : MonoBehaviour {
         levelIndicatorsController.ResetToLastCheckpoint(score);
 
 		// spawn bike
-		Vector3 initalPos = motoPrefabs[selectedBikeIndex].transform.position;
-		initalPos.x = pos.x;
-		GameObject bikeObject = Instantiate (motoPrefabs[selectedBikeIndex], initalPos , Quaternion.identity) as GameObject;
+		Vector3 initialPos = motoPrefabs[selectedBikeIndex].transform.position;
+		initialPos.x = pos.x;
+		GameObject bikeObject = Instantiate (motoPrefabs[selectedBikeIndex], initialPos , Quaternion.identity) as GameObject;
 		// Destroy is deferred to the end of the frame, so the old bike is also deactivated to take
 		// it out of this frame.
 		motorcycleController.gameObject.SetActive (false);
@@ -352,7 +352,7 @@ public class GameController : MonoBehaviour {
 		} else {
 			PrefsHelper.DeductMoney(continueCost);
 			livesCount = 0;
-			lblLivesCount.text = "0";
+			lblLivesCount.text = "" + livesCount;
 			// Each paid continue costs 100 more: 100, then 200, then 300. The cost resets when the
 			// scene reloads.
 			continueCost += 100;

@@ -71,9 +71,9 @@ public class LevelIndicatorsController : MonoBehaviour {
             float distance = (checkpoints[i].position.x - levelStartPoint.position.x) 
                 / (levelEndPoint.position.x - levelStartPoint.position.x);
 			float pixelDistance = distance * handleSlideArea.rect.width;
-            Vector3 coinPos = checkpointIndicatorPrefab.localPosition;
-			coinPos.x = coinPos.x + pixelDistance;
-            checkpointIndicator.localPosition = coinPos;
+            Vector3 checkpointPos = checkpointIndicatorPrefab.localPosition;
+			checkpointPos.x = checkpointPos.x + pixelDistance;
+            checkpointIndicator.localPosition = checkpointPos;
 		}
 
         checkpointIndicatorPrefab.gameObject.SetActive(false);
