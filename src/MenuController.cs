@@ -8,7 +8,7 @@ public class MenuController : MonoBehaviour {
     /// <summary>
     /// Index of the level shown on the first plate. Paging moves it by one full page of plates.
     /// </summary>
-    private int lastLevelIndex = 0;
+    private int firstLevelIndex = 0;
 
 	void Start () {
 
@@ -18,7 +18,7 @@ public class MenuController : MonoBehaviour {
             AddLevelClickListener(levelPlates[i].GetComponent<Button>(), levelPlates[i]);
         }
 
-        InitializeLevelPlates(lastLevelIndex);
+        InitializeLevelPlates(firstLevelIndex);
     }
 
     private void AddLevelClickListener(Button btn, LevelPlate lp) {
@@ -55,19 +55,19 @@ public class MenuController : MonoBehaviour {
     }
 
     public void OnPreviusSetClicked() {
-        lastLevelIndex -= levelPlates.Length;
-        if (lastLevelIndex < 0) lastLevelIndex = 0;
+        firstLevelIndex -= levelPlates.Length;
+        if (firstLevelIndex < 0) firstLevelIndex = 0;
         for (int i = 0; i < levelPlates.Length; i++)
         {
-            levelPlates[i].UpdatePlate(i + lastLevelIndex);
+            levelPlates[i].UpdatePlate(i + firstLevelIndex);
         }
     }
 
     public void OnNextSetClicked() {
-        lastLevelIndex += levelPlates.Length;
+        firstLevelIndex += levelPlates.Length;
         for (int i = 0; i < levelPlates.Length; i++)
         {
-            levelPlates[i].UpdatePlate(i + lastLevelIndex);
+            levelPlates[i].UpdatePlate(i + firstLevelIndex);
         }
     }
 }

@@ -67,8 +67,8 @@ public class PrefsHelper {
 	}
 
 	public static void SetSoundOn(bool status) {
-		int a = status ? 1 : 0;
-		PlayerPrefs.SetInt ("is_sound_on", a);
+		int value = status ? 1 : 0;
+		PlayerPrefs.SetInt ("is_sound_on", value);
 	}
 
 	public static bool IsMusicOn() {
@@ -83,8 +83,8 @@ public class PrefsHelper {
 	}
 
 	public static void SetMusicOn(bool status) {
-		int a = status ? 1 : 0;
-		PlayerPrefs.SetInt ("is_music_on", a);
+		int value = status ? 1 : 0;
+		PlayerPrefs.SetInt ("is_music_on", value);
 	}
 
 	public static void SetSteeringTypeIndex(int index) {
