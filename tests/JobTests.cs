@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of ../shared/jobs.md and the rules they rest on, played on the start's scenes with its
+/// What the game does and the rules it rests on, played on the start's scenes with its
 /// commands, as a player and the Android side would.
 /// </summary>
 public class JobTests
